@@ -328,12 +328,14 @@ public class LevelManager : MonoBehaviour
         MadLevelManager.MadLevel.LoadLevelByName("LevelMenu");
         Variables.playerMoneyGained = 0;
         SavedVariables.SaveVariables();
+        Time.timeScale = 1f;
     }
     public void ContinueButtonPressed()
     {
         MadLevelManager.MadLevel.LoadNextAsync();
         Variables.playerMoneyGained = 0;
         SavedVariables.SaveVariables();
+        Time.timeScale = 1f;
     }
     public void RetryButtonPressed()
     {
@@ -342,6 +344,7 @@ public class LevelManager : MonoBehaviour
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         Variables.playerMoneyGained = 0;
         SavedVariables.SaveVariables();
+        Time.timeScale = 1f;
     }
     public void InventoryButtonPressed()
     {
@@ -438,9 +441,11 @@ public class LevelManager : MonoBehaviour
         MadLevelManager.MadLevel.LoadLevelByName("MainMenu");
     }
     public void RequestRating () {
+        Application.OpenURL("market://details?id=" + Application.identifier);
 }
 public void ShareURL ()
 {
+        Application.OpenURL(UrlToShare);
 }
 
 }

@@ -125,9 +125,11 @@ public class MainMenuManager : MonoBehaviour
     }
     public void RequestRating()
     {
+        Application.OpenURL("market://details?id=" + Application.identifier);
     }
     public void ShareURL()
     {
+        Application.OpenURL(UrlToShare);
     }
 
     public void PlayButtonPressed()
