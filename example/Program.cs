@@ -78,14 +78,15 @@ public static class Program
     /// </summary>
     static void Click(string method, object[] arguments)
     {
-        var script = Objects.Select(o => o.GetComponent<MonoBehaviour>())
-            .FirstOrDefault(s => s?.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance) != null);
-        if (script == null)
+        var target = Objects.Select(o => o.GetComponent<MonoBehaviour>()).Where(s => s != null)
+            .Select(s => (script: s, method: s.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance)))
+            .FirstOrDefault(t => t.method != null);
+        if (target.script == null)
         {
             Console.WriteLine("no method " + method + " in this scene");
             return;
         }
-        script.GetType().GetMethod(method).Invoke(script, arguments);
+        target.method.Invoke(target.script, arguments);
     }
 
     /// <summary>

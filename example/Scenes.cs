@@ -12,6 +12,8 @@ public static class Scenes
     // Panels, menus, pop-ups, the out-of-time banner, the first-time text and the back buttons.
     static readonly Regex Hidden = new Regex("Panal$|(?<!^main)Menu$|PopU[pP]$|^OutOfTime$|^firstTimetext$|^backButton");
 
+    const string ShareUrl = "https://example.com/share";
+
     public static void Build(string scene)
     {
         Application.identifier = "com.example.shooter";
@@ -19,7 +21,7 @@ public static class Scenes
         {
             var menu = Script<MainMenuManager>();
             menu.appId = "ca-app-pub-0000000000000000~0000000000";
-            menu.UrlToShare = "https://example.com/share";
+            menu.UrlToShare = ShareUrl;
             var settings = Settings(menu.SettingPanal);
             menu.toggleAudioMute.onValueChanged.AddListener(isOn => settings.mute());
         }
@@ -30,7 +32,7 @@ public static class Scenes
         else
         {
             var manager = Script<LevelManager>();
-            manager.UrlToShare = "https://example.com/share";
+            manager.UrlToShare = ShareUrl;
             manager.EnemySpawner = new GameObject[15];
             for (int i = 0; i < manager.EnemySpawner.Length; i++)
             {
