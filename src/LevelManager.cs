@@ -15,6 +15,7 @@ public class LevelManager : MonoBehaviour
     public static int HeadShots;
     public static int moneyGainedText;
     private int randomEnimes;
+    private bool missionEnded;
     public Image fadeOutImage;
     public Image fadeInImage;
     public GameObject FadeInImage;
@@ -237,7 +238,7 @@ public class LevelManager : MonoBehaviour
         // Countdown in scaled time, so it stops when timeScale is 0 under the pause, inventory or
         // end menus.
         time -= Time.deltaTime;
-        if (time >= 0)
+        if (time >= 0 && !missionEnded)
         {
             // The randomEnimes > 0 guard keeps the mission from counting as won before a target
             // has been set.
@@ -269,15 +270,16 @@ public class LevelManager : MonoBehaviour
                     MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, "star_1", true);
                     MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
                 }
-                // This branch runs on every frame in which the win condition holds, until
-                // timeScale reaches 0, so progress is saved and a coroutine is started once per
-                // frame during the one-second wait.
+                // The end is started once: later frames, even at a timeScale of 0, start no more
+                // coroutines.
+                missionEnded = true;
                 FadeIn();
                 StartCoroutine(Co_waitToShowWonMenu());
             }
         }
-      else if (time <= 0)
+      else if (time <= 0 && !missionEnded)
       {
+            missionEnded = true;
             FadeIn();
             StartCoroutine(Co_waitToShowLoseMenu());
         }
@@ -292,9 +294,7 @@ public class LevelManager : MonoBehaviour
         FadeInImage.gameObject.SetActive(false);
         UnityAdManager.showUnityVideoAd();
         WonMenu.gameObject.SetActive(true);
-        // The game freezes only if this toggle lands on true. Several coroutines started on
-        // consecutive frames each flip the flag, so freezing depends on how many have run.
-        paused = !paused;
+        paused = true;
         if (paused)
         {
             Time.timeScale = 0f;
@@ -311,7 +311,7 @@ public class LevelManager : MonoBehaviour
         UnityAdManager.showUnityVideoAd();
         OutOfTime.gameObject.SetActive(true);
         LoseMenu.gameObject.SetActive(true);
-        paused = !paused;
+        paused = true;
         if (paused)
         {
             Time.timeScale = 0f;

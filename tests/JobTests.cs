@@ -227,6 +227,14 @@ public class JobTests
         Assert.True(On("LoseMenu") && On("OutOfTime"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1, AdRequests);
+
+        // The end starts once: time let run again shows no second ad and freezes nothing.
+        Frames(5);
+        Script<LevelManager>().PauseButtonClicked();
+        Script<LevelManager>().ResumeButtonPressed();
+        Frames(40);
+        Assert.Equal(1, AdRequests);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
