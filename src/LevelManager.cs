@@ -137,7 +137,7 @@ public class LevelManager : MonoBehaviour
         }
         else if (LevelName == "Mission9" || LevelName == "Mission 9" || LevelName == "Mission21" || LevelName == "Mission 21" || LevelName == "Mission27" ||
             LevelName == "Mission 27" || LevelName == "Mission31" || LevelName == "Mission 31" || LevelName == "Mission53" || LevelName == "Mission 53" || 
-            LevelName == "Mission61" || LevelName == "Mission 62" || LevelName == "Mission74" || LevelName == "Mission 74" || LevelName == "Mission91" ||
+            LevelName == "Mission61" || LevelName == "Mission 61" || LevelName == "Mission62" || LevelName == "Mission 62" || LevelName == "Mission74" || LevelName == "Mission 74" || LevelName == "Mission91" ||
             LevelName == "Mission 91")
         {
             EnemySpawner[8].gameObject.SetActive(true);
@@ -214,10 +214,10 @@ public class LevelManager : MonoBehaviour
     // Update is called once per frame
      void Update()
     {
-        // Minutes come from integer division and seconds from the float remainder rounded by "f0".
-        // For example, 125.7 gives "2" and "6", while 59.6 gives "0" and "60".
+        // Minutes and seconds both come from the whole seconds left. For example, 125.7 gives "2"
+        // and "5", and 59.6 gives "0" and "59".
         string minutes = ((int)time / 60).ToString();
-        string seconds = (time % 60).ToString("f0");
+        string seconds = ((int)time % 60).ToString();
         EnemyKilled_PopUpText.text = "Kill +" + moneyGainedText;
         // The end-screen texts are refreshed every frame, so the win and lose menus show the
         // current values whenever they become visible.

@@ -191,6 +191,10 @@ public class JobTests
         Assert.DoesNotContain(SceneManager.GetActiveScene().GetRootGameObjects(),
             o => o.name.StartsWith("EnemySpawner") && o.activeSelf);
         Assert.InRange(int.Parse(Get<Text>("EnimiesText").text.Split(" / ")[1]), 4, 9);
+
+        Level("Mission 61");
+        Assert.True(On("EnemySpawner 8"));
+        Assert.Equal("0 / 17", Get<Text>("EnimiesText").text);
     }
 
     [Theory]
