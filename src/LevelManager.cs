@@ -295,10 +295,7 @@ public class LevelManager : MonoBehaviour
         UnityAdManager.showUnityVideoAd();
         WonMenu.gameObject.SetActive(true);
         paused = true;
-        if (paused)
-        {
-            Time.timeScale = 0f;
-        }
+        Time.timeScale = 0f;
      }
     /// <summary>
     /// Same sequence as the win path, but it also shows the out-of-time banner together with the
@@ -312,10 +309,7 @@ public class LevelManager : MonoBehaviour
         OutOfTime.gameObject.SetActive(true);
         LoseMenu.gameObject.SetActive(true);
         paused = true;
-        if (paused)
-        {
-            Time.timeScale = 0f;
-        }
+        Time.timeScale = 0f;
     }
     private void FadeIn()
     {
