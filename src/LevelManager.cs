@@ -14,7 +14,7 @@ public class LevelManager : MonoBehaviour
     public static int EnimesToKill;
     public static int HeadShots;
     public static int moneyGainedText;
-    private int randomEnimes;
+    private int killTarget;
     private bool missionEnded;
     public Image fadeOutImage;
     public Image fadeInImage;
@@ -75,19 +75,19 @@ public class LevelManager : MonoBehaviour
         if (LevelName == "Mission1" || LevelName == "Mission 1")
         {
             EnemySpawner[0].gameObject.SetActive(true);
-            randomEnimes = 5;
+            killTarget = 5;
             time = 600;
         }
         else if (LevelName == "Mission2" || LevelName == "Mission 2" || LevelName == "Mission41" || LevelName == "Mission 41")
         {
             EnemySpawner[1].gameObject.SetActive(true);
-            randomEnimes = 7;
+            killTarget = 7;
             time = 600;
         }
         else if (LevelName == "Mission17" || LevelName == "Mission 17" || LevelName == "Mission3" || LevelName == "Mission 3" || LevelName == "Mission22" || LevelName == "Mission 22" || LevelName == "Mission50" || LevelName == "Mission 50" || LevelName == "Mission69" || LevelName == "Mission 69")
         {
             EnemySpawner[2].gameObject.SetActive(true);
-            randomEnimes = 8;
+            killTarget = 8;
             time = 600;
         }
         else if (LevelName == "Mission16" || LevelName == "Mission 16" || LevelName == "Mission4" || LevelName == "Mission 4" || LevelName == "Mission24" ||
@@ -96,7 +96,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 84" || LevelName == "Mission97" || LevelName == "Mission 97")
         {
             EnemySpawner[3].gameObject.SetActive(true);
-            randomEnimes = 9;
+            killTarget = 9;
             time = 700;
         }
         else if (LevelName == "Mission5" || LevelName == "Mission 5" || LevelName == "Mission19" || LevelName == "Mission 19" || LevelName == "Mission23" ||
@@ -105,7 +105,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 94")
         {
             EnemySpawner[4].gameObject.SetActive(true);
-            randomEnimes = 11;
+            killTarget = 11;
             time = 700;
         }
         else if (LevelName == "Mission6" || LevelName == "Mission 6" || LevelName == "Mission25" || LevelName == "Mission 25" || LevelName == "Mission33" ||
@@ -114,7 +114,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 92")
         {
             EnemySpawner[5].gameObject.SetActive(true);
-            randomEnimes = 12;
+            killTarget = 12;
             time = 800;
         }
         else if (LevelName == "Mission7" || LevelName == "Mission 7" || LevelName == "Mission20" || LevelName == "Mission 20" || LevelName == "Mission26" ||
@@ -123,7 +123,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 96")
         {
             EnemySpawner[6].gameObject.SetActive(true);
-            randomEnimes = 14;
+            killTarget = 14;
             time = 800;
         }
         else if (LevelName == "Mission8" || LevelName == "Mission 8" || LevelName == "Mission30" || LevelName == "Mission 30" || LevelName == "Mission35" ||
@@ -132,7 +132,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 93")
         {
             EnemySpawner[7].gameObject.SetActive(true);
-            randomEnimes = 16;
+            killTarget = 16;
             time = 900;
         }
         else if (LevelName == "Mission9" || LevelName == "Mission 9" || LevelName == "Mission21" || LevelName == "Mission 21" || LevelName == "Mission27" ||
@@ -141,7 +141,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 91")
         {
             EnemySpawner[8].gameObject.SetActive(true);
-            randomEnimes = 17;
+            killTarget = 17;
             time = 900;
         }
         else if (LevelName == "Mission10" || LevelName == "Mission 10" || LevelName == "Mission37" || LevelName == "Mission 37" || LevelName == "Mission29" ||
@@ -150,7 +150,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 86")
         {
             EnemySpawner[9].gameObject.SetActive(true);
-            randomEnimes = 19;
+            killTarget = 19;
             time = 900;
         }
         else if (LevelName == "Mission11" || LevelName == "Mission 11" || LevelName == "Mission28" || LevelName == "Mission 28" || LevelName == "Mission54" ||
@@ -159,7 +159,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 99")
         {
             EnemySpawner[10].gameObject.SetActive(true);
-            randomEnimes = 21;
+            killTarget = 21;
             time = 900;
         }
         else if (LevelName == "Mission12" || LevelName == "Mission 12" || LevelName == "Mission32" || LevelName == "Mission 32" || LevelName == "Mission45" ||
@@ -168,7 +168,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 98")
         {
             EnemySpawner[11].gameObject.SetActive(true);
-            randomEnimes = 23;
+            killTarget = 23;
             time = 1000;
         }
         else if (LevelName == "Mission13" || LevelName == "Mission 13" || LevelName == "Mission18" || LevelName == "Mission 18" || LevelName == "Mission40" ||
@@ -177,7 +177,7 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 95")
         {
             EnemySpawner[12].gameObject.SetActive(true);
-            randomEnimes = 25;
+            killTarget = 25;
             time = 1000;
         }
         else if (LevelName == "Mission14" || LevelName == "Mission 14" || LevelName == "Mission38" || LevelName == "Mission 38" || LevelName == "Mission43" ||
@@ -186,20 +186,20 @@ public class LevelManager : MonoBehaviour
             LevelName == "Mission 100")
         {
             EnemySpawner[13].gameObject.SetActive(true);
-            randomEnimes = 27;
+            killTarget = 27;
             time = 1000;
         }
         else if (LevelName == "Mission15" || LevelName == "Mission 15")
         {
             EnemySpawner[14].gameObject.SetActive(true);
-            randomEnimes = 30;
+            killTarget = 30;
             time = 1000;
         }
         else
         {
             // Any unmatched level name enables no spawner and picks a target from 4 to 9, because
             // the int overload of Random.Range excludes its upper bound.
-            randomEnimes = Random.Range(4, 10);
+            killTarget = Random.Range(4, 10);
             time = 1000;
         }
     }
@@ -233,16 +233,16 @@ public class LevelManager : MonoBehaviour
         HeadShotWonMenuText.text = string.Empty + HeadShots;
         LevelNameLoseMenuText.text = string.Empty + MadLevelManager.MadLevel.currentLevelName;
         LevelNameWonMenuText.text = string.Empty + MadLevelManager.MadLevel.currentLevelName;
-        EnimiesText.text = EnimesToKill + " / " + randomEnimes;
+        EnimiesText.text = EnimesToKill + " / " + killTarget;
         TimeText.text = minutes + ":" + seconds;
         // Countdown in scaled time, so it stops when timeScale is 0 under the pause, inventory or
         // end menus.
         time -= Time.deltaTime;
         if (time >= 0 && !missionEnded)
         {
-            // The randomEnimes > 0 guard keeps the mission from counting as won before a target
+            // The killTarget > 0 guard keeps the mission from counting as won before a target
             // has been set.
-            if (EnimesToKill >= randomEnimes && randomEnimes > 0)
+            if (EnimesToKill >= killTarget && killTarget > 0)
             {
                 // Stars are banded by the seconds left at the moment of winning: 80 or more gives
                 // three, 40 to 79 gives two, and anything below that gives one. With a 600-second
