@@ -204,7 +204,7 @@ public class LevelManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Fades the opening overlay from its current alpha to transparent over three seconds, ignoring
+    /// Fades the opening overlay from its current alpha to transparent over three seconds. Ignoring
     /// timeScale is off, so a paused game freezes the fade.
     /// </summary>
     private void FadeOut()
@@ -285,7 +285,7 @@ public class LevelManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Shown one real-world-second-scaled second after the win, to let the fade-in finish. The fade
+    /// Shown one scaled second after the win, to let the fade-in finish. The fade
     /// overlay is then hidden, the ad is requested, and the game freezes.
     /// </summary>
     IEnumerator Co_waitToShowWonMenu()
