@@ -238,7 +238,13 @@ public class LevelManager : MonoBehaviour
         // Countdown in scaled time, so it stops when timeScale is 0 under the pause, inventory or
         // end menus.
         time -= Time.deltaTime;
-        if (time >= 0 && !missionEnded)
+        // The end is started once: later frames, even at a timeScale of 0, start no more
+        // coroutines.
+        if (missionEnded)
+        {
+            return;
+        }
+        if (time >= 0)
         {
             // The killTarget > 0 guard keeps the mission from counting as won before a target
             // has been set.
@@ -270,14 +276,12 @@ public class LevelManager : MonoBehaviour
                     MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, "star_1", true);
                     MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
                 }
-                // The end is started once: later frames, even at a timeScale of 0, start no more
-                // coroutines.
                 missionEnded = true;
                 FadeIn();
                 StartCoroutine(Co_waitToShowWonMenu());
             }
         }
-      else if (time <= 0 && !missionEnded)
+      else if (time <= 0)
       {
             missionEnded = true;
             FadeIn();
